@@ -254,11 +254,11 @@ public class GunShopItemHandler : MonoBehaviour
 					{
 						Debug.Log(RuntimeServices.op_Addition("item_column=", item_column));
 					}
-					// Arrows compare the store index with the page width, although the items are
-					// laid out in display order.
-					arrowRight.gameObject.SetActive(currentItemIndex[((int)currentTabIndex)] < ((itemsGroup[((int)currentTabIndex)] as
+					// Arrows compare the display slot with the page width, since the items are laid
+					// out in display order.
+					arrowRight.gameObject.SetActive(itemIndex < ((itemsGroup[((int)currentTabIndex)] as
 								Array).length - item_column));
-					arrowLeft.gameObject.SetActive(currentItemIndex[((int)currentTabIndex)] > item_column);
+					arrowLeft.gameObject.SetActive(itemIndex > item_column);
 				}
 			}
 		}

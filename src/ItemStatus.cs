@@ -1,0 +1,6 @@
+public enum ItemStatus
+{
+	Locked,
+	OnSale,
+	Bought
+}

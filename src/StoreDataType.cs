@@ -1,0 +1,6 @@
+public enum StoreDataType
+{
+	Equipments,
+	PlayerInfo,
+	GunRemind
+}
