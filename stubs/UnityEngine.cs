@@ -127,8 +127,7 @@ namespace UnityEngine
 	public struct Color
 	{
 		public float r, g, b, a;
-		public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static Color white => new Color(1, 1, 1);
+		public static Color white => new Color { r = 1, g = 1, b = 1, a = 1 };
 	}
 
 	public static class Debug

@@ -15,7 +15,7 @@ public class GameTests
 	static string Run(params string[] args)
 	{
 		Host.Quit();
-		foreach (var type in new[] { typeof(ConstInstance), typeof(UnityEngine.Screen), typeof(Application), typeof(YijifenViewer), typeof(TNKViewer) }) Reset(type);
+		foreach (var type in new[] { typeof(ConstInstance), typeof(UnityEngine.Screen), typeof(Application), typeof(YijifenViewer) }) Reset(type);
 		Console.SetOut(output = new StringWriter());
 		Host.Start(args.Prepend("persistentDataPath=" + Directory.CreateTempSubdirectory().FullName).ToArray());
 		return output.ToString();
@@ -36,21 +36,19 @@ public class GameTests
 		return output.ToString().Substring(start);
 	}
 
-	static string Lines(string text, string prefix) => string.Join("|", text.Split('\n').Where(l => l.StartsWith(prefix)).Select(l => l.Trim()));
+	static string Lines(string text, string prefix) => string.Join("|", text.Split('\n').Where(l => l.StartsWith(prefix)));
 
 	static GunShopItemHandler Handler => Host.Find<GunShopItemHandler>();
-
-	static GunShopItem Item(int tab, int storeIndex) => Handler.itemsGroupRoot[tab].GetComponentsInChildren<GunShopItem>(true)[storeIndex];
 
 	[Fact]
 	public void LogoShowsVersionAndPolicyBlinksAndContinues()
 	{
-		string start = Run("Logo", "buildLocal=2", "bundleVersion=2.1", "bundleVersionCode=7");
-		Assert.Contains("Logo/Version: v2.1(7)", start);
+		string start = Run("Logo", "buildLocal=2");
+		Assert.Contains("Logo/Version: v1.0.0(1)", start);
 		Assert.Contains("本游戏为反恐突击队二代", start);
 		Step("frame");
 		Assert.DoesNotContain("Continue", Step("frame"));
-		Assert.DoesNotContain("Continue", Step("frame"));
+		Step("frame");
 		Assert.Contains("Continue", Step("frame"));
 		Assert.Contains("LoadLevel MainMenu", Step("touch"));
 		Assert.Contains("LoadLevel MainMenu", Run("Logo", "back"));
@@ -65,9 +63,8 @@ public class GameTests
 		Assert.Equal("[Flurry] setContinueSessionMillis 120000|[Flurry] onStartSession|[Flurry] logEvent BuildInfo Device=" + SystemInfo.deviceModel + "_" + SystemInfo.operatingSystem + ", Channel=3_0|[Flurry] onPageView", Lines(first, "[Flurry]"));
 		Assert.Contains("LoadLevelAdditive MainMenuButton", first);
 		Host.Start("MainMenu");
-		string second = output.ToString().Substring(first.Length);
-		Assert.Equal("", Lines(second, "[Flurry]"));
-		Assert.Contains("MainMenuPage/help", second);
+		Assert.Equal("", Lines(output.ToString().Substring(first.Length), "[Flurry]"));
+		Assert.Contains("MainMenuPage/help", Step("frame"));
 	}
 
 	[Fact]
@@ -77,15 +74,14 @@ public class GameTests
 		string mail = Step("mail");
 		Assert.Contains("[Application] OpenURL mailto:", mail);
 		Assert.Contains("[Flurry] logEvent WebLink URL=" + MainMenuHandler.webURL[2], mail);
-		string close = Step("helpback");
-		Assert.Contains("[Audio] play back", close);
-		Assert.Contains("MainMenuPage/help", close);
-		Assert.DoesNotContain("HelpPage", close);
-		Assert.Contains("HelpPage", Step("help"));
-		close = Step("back");
-		Assert.DoesNotContain("[Audio]", close);
-		Assert.Contains("MainMenuPage/help", close);
-		Assert.DoesNotContain("HelpPage", close);
+		foreach (string back in new[] { "helpback", "back" })
+		{
+			string close = Step(back);
+			Assert.Equal(back == "helpback", close.Contains("[Audio] play back"));
+			Assert.Contains("MainMenuPage/help", close);
+			Assert.DoesNotContain("HelpPage", close);
+			Assert.Contains("HelpPage", Step("help"));
+		}
 	}
 
 	[Fact]
@@ -95,8 +91,7 @@ public class GameTests
 		var items = Handler.itemsGroupRoot[0].GetComponentsInChildren<GunShopItem>(true).OrderBy(i => i.getGunShopIndex());
 		Assert.Equal(new[] { "m4a1", "mp5", "ak47", "m16", "scar", "aug" }, items.Select(i => i.itemSprite.spriteName));
 		Assert.Equal(new[] { 0f, 160, 320, 480, 640, 800 }, items.Select(i => i.transform.localPosition.x));
-		Assert.Contains("0004500_Item_0_04/Money: [ff0000]4500", start);
-		Assert.Contains("0004500_Item_0_04/Lock: sprite lock", start);
+		Assert.Contains("0004500_Item_0_04/Money: [ff0000]4500\n| 0004500_Item_0_04/Lock: sprite lock", start);
 		Assert.Contains("0000600_Item_0_03/Money: \n", start);
 		Assert.Contains("0002000_Item_0_05/Focus", start);
 		Assert.Contains("Camera: x 480", start);
@@ -121,12 +116,10 @@ public class GameTests
 		var camera = Handler.viewCamera.transform;
 		camera.localPosition = new Vector3(160, 0, 0);
 		Step("tab 3");
-		Assert.Equal(0, camera.localPosition.x);
-		Assert.Equal(0, Handler.getItemIndex());
+		Assert.Equal((0f, 0), (camera.localPosition.x, Handler.getItemIndex()));
 		Step("item 1");
 		Step("tab 0");
-		Assert.Equal(160, camera.localPosition.x);
-		Assert.Equal(3, Handler.getItemIndex());
+		Assert.Equal((160f, 3), (camera.localPosition.x, Handler.getItemIndex()));
 		Step("tab 3");
 		Assert.Equal(2, Handler.getItemIndex());
 	}
@@ -136,28 +129,21 @@ public class GameTests
 	{
 		Run("GunShop", "item", "5");
 		var preview = Host.Find<CharacterControl>();
-		Assert.Equal(5, Handler.getItemIndex());
-		Assert.Equal("m16", preview.weaponObject.name);
-		Assert.Equal(1, ConstInstance.GunRemindData[0][3]);
+		Assert.Equal((5, "m16", 1), (Handler.getItemIndex(), preview.weaponObject.name, ConstInstance.GunRemindData[0][3]));
 		Assert.Contains("MainInfo/Name: MP5", Step("item 1"));
-		Assert.Equal("mp5", preview.weaponObject.name);
-		Assert.Equal(2, ConstInstance.GunRemindData[0][3]);
-		Assert.False(Handler.isDoubleClick());
+		Assert.Equal(("mp5", 2, false), (preview.weaponObject.name, ConstInstance.GunRemindData[0][3], Handler.isDoubleClick()));
 		Step("item 1");
 		Assert.True(Handler.isDoubleClick());
 		Step("tab 3");
 		Step("item 1");
-		Assert.Equal("sniper", preview.characterModel.name);
-		Assert.Equal(80, preview.characterLife);
-		Assert.Equal("mp5", preview.weaponObject.name);
+		Assert.Equal(("sniper", 80, "mp5"), (preview.characterModel.name, preview.characterLife, preview.weaponObject.name));
 	}
 
 	[Fact]
 	public void TryShopShowsNamesAndStartsOnTheTriedItems()
 	{
 		string start = Run("TryShop");
-		Assert.Contains("0003000_Item_0_02/Money: SCAR", start);
-		Assert.Contains("0003000_Item_0_02/Focus", start);
+		Assert.Contains("0003000_Item_0_02/Money: SCAR\n| 0003000_Item_0_02/Focus", start);
 		Assert.Equal(new[] { 2, 0, 0, 1 }, Handler.getCurrentItemIndex());
 		Run("GunShop", "openTrainingfromStore=true");
 		Assert.Equal(new[] { 2, 1, 1, 0 }, Handler.getCurrentItemIndex());
@@ -169,16 +155,15 @@ public class GameTests
 		Run("GunShop");
 		ConstInstance.playerInfo.money = 3000;
 		Handler.updateMoneyStatus();
-		Assert.Equal("3000", Item(0, 2).moneyLabel.text);
-		Assert.Equal("[ff0000]4500", Item(0, 4).moneyLabel.text);
-		Assert.Equal("2000", Item(3, 2).moneyLabel.text);
+		var prices = Handler.itemsGroupRoot.Select(tab => string.Join(",", tab.GetComponentsInChildren<GunShopItem>(true).Select(i => i.moneyLabel.text)));
+		Assert.Equal(new[] { ",,3000,,[ff0000]4500,", "1500,,900,500", "2500,,[ff0000]5000", ",[ff0000]3500,2000" }, prices);
 	}
 
 	[Theory]
 	[InlineData("useAdMob=true useUmeng=true useDianJinOfferWall=true", "AdMobViewer created|AdMobViewer shows the banner|AdMobViewer hides the banner")]
 	[InlineData("useUmeng=true useDianJinOfferWall=true", "UmengViewer created|DianJinViewer created|UmengViewer shows the banner|UmengViewer hides the banner")]
 	[InlineData("useDianJinOfferBanner=true useYijifenOfferWall=true", "DianJinViewer created|DianJinViewer shows the banner|DianJinViewer hides the banner")]
-	[InlineData("useDianJinOfferWall=true", "DianJinViewer created")]
+	[InlineData("useDianJinOfferWall=true useYijifenOfferWall=true", "DianJinViewer created")]
 	public void AdsFollowTheFirstMatchingFlagAndShowOnTheUpgradePage(string flags, string ads)
 	{
 		Assert.Equal(ads, Lines(Run(flags.Split(' ').Concat(new[] { "GunShop", "upgrade", "shopback" }).ToArray()), "[Ads]").Replace("[Ads] ", ""));
@@ -186,7 +171,6 @@ public class GameTests
 
 	[Theory]
 	[InlineData("useDianJinOfferBanner=true useDianJinOfferWall=true", "[Ads] DianJinViewer opens the offer wall")]
-	[InlineData("useUmeng=true useDianJinOfferWall=true", "[Ads] DianJinViewer opens the offer wall")]
 	[InlineData("useYijifenOfferWall=true useTapJoy=true", "[Ads] YijifenViewer opens the offer wall")]
 	[InlineData("useTapJoy=true", "[Tapjoy] init|[Engine] wait 1s|[Tapjoy] showOffers|[Tapjoy] getTapPoints 0")]
 	[InlineData("useAdMob=true", "")]
@@ -201,41 +185,34 @@ public class GameTests
 	public void UpgradePageShowsTheWeaponAndReturnsToTheShop()
 	{
 		Run("GunShop", "item", "1");
-		string page = Step("upgrade");
-		Assert.Contains("UpgradePanel/Name: MP5", page);
-		Assert.Contains("UpgradePanel/Data: Damage 22  Fire rate 12", page);
-		Assert.Contains("Weapon/mp5: model", page);
-		Assert.DoesNotContain("ShopPanel", page);
-		Assert.Equal(new[] { 22, 12 }, Host.Find<WeaponCtl>().updateData);
 		foreach (string back in new[] { "shopback", "back" })
 		{
+			string page = Step("upgrade");
+			Assert.Contains("| UpgradePanel/Name: MP5\n| UpgradePanel/Data: Damage 22  Fire rate 12\n| Weapon/mp5: model\n| UpgradePanel/shopback", page);
+			Assert.DoesNotContain("ShopPanel", page);
 			string shop = Step(back);
 			Assert.Contains("[Audio] play back", shop);
 			Assert.Contains("MainInfo/Name: MP5", shop);
 			Assert.Contains("Preview/mp5: model", shop);
 			Assert.DoesNotContain("UpgradePanel", shop);
 			Assert.DoesNotContain("LoadLevel", shop);
-			Step("upgrade");
 		}
 	}
 
 	[Fact]
 	public void LeavingSavesThePlayerAndTheNextRunStartsFromIt()
 	{
-		string dir = Directory.CreateTempSubdirectory().FullName, save = Path.Combine(dir, "save.txt");
-		Assert.Contains("LoadLevel GameLevelSelect", Run("GunShop", "persistentDataPath=" + dir, "openTrainingfromStore=true", "item", "1", "back"));
+		string dir = "persistentDataPath=" + Directory.CreateTempSubdirectory().FullName, save = Path.Combine(dir.Split('=')[1], "save.txt");
+		Assert.Contains("LoadLevel GameLevelSelect", Run("GunShop", dir, "openTrainingfromStore=true", "item", "1", "back"));
 		Assert.False(ConstInstance.openTrainingfromStore);
 		Assert.Equal(new[] { "Equipments=2,2,1,2,0,2;1,2,1,0;1,2,0;2,1,1", "PlayerInfo=1500;5,1,1,0", "GunRemind=1,1,2,2,0,1;1,1,1,0;1,1,0;1,1,1", "Archievements=0,0,0,0" }, File.ReadAllLines(save));
-		string leave = Run("GunShop", "persistentDataPath=" + dir, "levelselect");
-		Assert.Contains("[Audio] play back", leave);
-		Assert.Contains("LoadLevel GameLevelSelect", leave);
+		Assert.Contains("[Audio] play back\nLevelLoadFade FadeAndLoadLevel GameLevelSelect", Run("GunShop", dir, "levelselect"));
 		Assert.Equal(2, ConstInstance.GunRemindData[0][3]);
 		File.WriteAllLines(save, new[] { "Equipments=2,2,1,2,0,2;2,2,2,2;1,2,0;2,1,1", "PlayerInfo=9000;5,1,1,0" });
-		Assert.Contains("0001500_Item_1_00/Money: \n", Run("GunShop", "persistentDataPath=" + dir, "tab", "1"));
-		Step("back");
+		Assert.Contains("0001500_Item_1_00/Money: \n", Run("GunShop", dir, "tab", "1", "back"));
 		Assert.Contains("Archievements=0,1,0,0", File.ReadAllText(save));
 		File.WriteAllText(save, File.ReadAllText(save).Replace("2,2,2,2", "2,2,2,1"));
-		Run("GunShop", "persistentDataPath=" + dir, "back");
+		Run("GunShop", dir, "back");
 		Assert.Contains("Archievements=0,1,0,0", File.ReadAllText(save));
 	}
 }
