@@ -255,10 +255,10 @@ public class GunShopItemHandler : MonoBehaviour
 						Debug.Log(RuntimeServices.op_Addition("item_column=", item_column));
 					}
 					// Arrows compare the display slot with the page width, since the items are laid
-					// out in display order.
+					// out in display order; the left one shows once the camera has moved off its base.
 					arrowRight.gameObject.SetActive(itemIndex < ((itemsGroup[((int)currentTabIndex)] as
 								Array).length - item_column));
-					arrowLeft.gameObject.SetActive(itemIndex > item_column);
+					arrowLeft.gameObject.SetActive(itemIndex >= item_column);
 				}
 			}
 		}

@@ -69,13 +69,14 @@ public class MainLogoHandler : MonoBehaviour
             var touchCount = Input.touchCount;
             if (touchCount > 0)
                 doContinue();
-            // Desktop and editor builds also accept a mouse click, since those platforms report no
-            // touches.
+            // Desktop, web player and editor builds also accept a mouse click, since those platforms
+            // report no touches.
             if (Application.platform == RuntimePlatform.OSXEditor ||
                     Application.platform == RuntimePlatform.WindowsEditor ||
                     Application.platform == RuntimePlatform.OSXPlayer ||
                     Application.platform == RuntimePlatform.WindowsPlayer ||
                     Application.platform == RuntimePlatform.OSXWebPlayer ||
+                    Application.platform == RuntimePlatform.WindowsWebPlayer ||
                     Application.platform == RuntimePlatform.OSXDashboardPlayer)
                 if (Input.GetKeyDown(KeyCode.Mouse0))
                     doContinue();

@@ -146,7 +146,7 @@ namespace UnityEngine
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
 	}
 
-	public enum RuntimePlatform { Android, OSXEditor, WindowsEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer }
+	public enum RuntimePlatform { Android, OSXEditor, WindowsEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer }
 
 	public static class Application
 	{

@@ -101,7 +101,9 @@ public class GameTests
 	[Fact]
 	public void ArrowsShowOnlyWhenATabOverflowsAndFollowTheSelectedSlot()
 	{
-		Assert.DoesNotContain("Arrows/", Run("GunShop", "width=480"));
+		string start = Run("GunShop", "width=480");
+		Assert.Contains("Arrows/Left", start);
+		Assert.DoesNotContain("Arrows/Right", start);
 		string tab1 = Step("tab 1");
 		Assert.Contains("Arrows/Right", tab1);
 		Assert.DoesNotContain("Arrows/Left", tab1);
