@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class GunShopItemHandler : MonoBehaviour
@@ -73,11 +72,11 @@ public class GunShopItemHandler : MonoBehaviour
 		item_column = (Mathf.FloorToInt((Screen.width / ngui_item_width)));
 		if (Debug.isDebugBuild)
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Screen=(", Screen.width), ","), Screen.height), ")"));
+			Debug.Log("Screen=(" + Screen.width + "," + Screen.height + ")");
 			 
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("NGUI_ScaleX=", NGUI_ScaleX), ",ngui_item_width="), ngui_item_width));
+			Debug.Log("NGUI_ScaleX=" + NGUI_ScaleX + ",ngui_item_width=" + ngui_item_width);
 
-			Debug.Log(RuntimeServices.op_Addition("item_column=", item_column));
+			Debug.Log("item_column=" + item_column);
 		}
 		for (int i = 0; i < itemTypeCount; i++)
 		{
@@ -118,9 +117,9 @@ public class GunShopItemHandler : MonoBehaviour
 			// Names start with the zero-padded cost so the ordinal name sort below orders items by
 			// price, then by tab and store index. Seven digits keep the string order equal to
 			// numeric order for costs below 10,000,000.
-			gameObject.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Format(
-									"{0:0000000}", cost), "_Item_"), tabIndex), "_"), string.Format(
-							"{0:00}", i));
+			gameObject.name = string.Format(
+									"{0:0000000}", cost) + "_Item_" + tabIndex + "_" + string.Format(
+							"{0:00}", i);
 			gameObject.transform.parent = itemsGroupRoot[((int)tabIndex)].transform;
 			gameObject.transform.localPosition = Vector3.zero;
 			gameObject.transform.localScale = Vector3.one;
@@ -242,17 +241,17 @@ public class GunShopItemHandler : MonoBehaviour
 				{
 					if (Debug.isDebugBuild)
 					{
-						Debug.Log(RuntimeServices.op_Addition("currentItemIndex=", currentItemIndex[((int)currentTabIndex)]
-						    ));
+						Debug.Log("currentItemIndex=" + currentItemIndex[((int)currentTabIndex)]
+						    );
 					}
 					if (Debug.isDebugBuild)
 					{
-						Debug.Log(RuntimeServices.op_Addition("length=", (itemsGroup[((int)currentTabIndex)] as Array
-						).length));
+						Debug.Log("length=" + (itemsGroup[((int)currentTabIndex)] as Array
+						).length);
 					}
 					if (Debug.isDebugBuild)
 					{
-						Debug.Log(RuntimeServices.op_Addition("item_column=", item_column));
+						Debug.Log("item_column=" + item_column);
 					}
 					// Arrows compare the display slot with the page width, since the items are laid
 					// out in display order; the left one shows once the camera has moved off its base.
@@ -283,7 +282,7 @@ public class GunShopItemHandler : MonoBehaviour
 			));
 		if (Debug.isDebugBuild)
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("GunShopItemHandler OnClickItem - getItemType():", (int)gunShopItem.getItemType()), " ,getEquitmentID():"), (int)gunShopItem.getEquitmentID()));
+			Debug.Log("GunShopItemHandler OnClickItem - getItemType():" + (int)gunShopItem.getItemType() + " ,getEquitmentID():" + (int)gunShopItem.getEquitmentID());
 		}
 		if (gunShopItem.isLocked())
 		{

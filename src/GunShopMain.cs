@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class GunShopMain : MonoBehaviour
@@ -31,7 +30,7 @@ public class GunShopMain : MonoBehaviour
 	/// </summary>
 	public void ADInit()
 	{
-		if (RuntimeServices.EqualityOperator(adViewer, null))
+		if (adViewer == null)
 		{
 			if (ConstInstance.useAdMob)
 			{
@@ -69,7 +68,7 @@ public class GunShopMain : MonoBehaviour
 	/// </summary>
 	public void showAD(bool isShow)
 	{
-		if (!RuntimeServices.EqualityOperator(adViewer, null))
+		if (adViewer != null)
 		{
 			if (ConstInstance.useAdMob)
 			{
@@ -119,24 +118,24 @@ public class GunShopMain : MonoBehaviour
 	{
 		if (Debug.isDebugBuild)
 		{
-			Debug.Log(RuntimeServices.op_Addition("GunShopMain OnButtonStore type:", (int)type));
+			Debug.Log("GunShopMain OnButtonStore type:" + (int)type);
 		}
 		if (ConstInstance.useDianJinOfferWall)
 		{
 			if (ConstInstance.useDianJinOfferBanner)
 			{
-				if (!RuntimeServices.EqualityOperator(adViewer, null))
+				if (adViewer != null)
 					(adViewer as DianJinViewer).showOfferWall(Debug.isDebugBuild);
 			}
 			else
 			{
-				if (!RuntimeServices.EqualityOperator(adViewer2, null))
+				if (adViewer2 != null)
 					(adViewer2 as DianJinViewer).showOfferWall(Debug.isDebugBuild);
 			}
 		} 
 		else if (ConstInstance.useYijifenOfferWall)
 		{
-			if (!RuntimeServices.EqualityOperator(adViewer2, null))
+			if (adViewer2 != null)
 				(adViewer2 as YijifenViewer).showOfferWall(Debug.isDebugBuild);
 		}
 		else if (ConstInstance.useTapJoy) {

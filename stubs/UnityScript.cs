@@ -1,4 +1,4 @@
-// Stand-in for the UnityScript and Boo runtimes that converted UnityScript code calls.
+// Stand-in for the UnityScript runtime that converted UnityScript code calls.
 using System;
 
 namespace UnityScript.Lang
@@ -15,14 +15,5 @@ namespace UnityScript.Lang
 	public static class UnityBuiltins
 	{
 		public static int parseInt(string s) => int.Parse(s);
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		public static string op_Addition(string lhs, object rhs) => lhs + rhs;
-		public static bool EqualityOperator(object lhs, object rhs) => Equals(lhs, rhs);
 	}
 }
