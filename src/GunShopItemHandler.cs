@@ -57,19 +57,19 @@ public class GunShopItemHandler : MonoBehaviour
 			}
 			else if (isGunShop)
 			{
-				currentItemIndex[i] = ((int)ConstInstance.playerInfo.EquipmentIndex[i]);
+				currentItemIndex[i] = ConstInstance.playerInfo.EquipmentIndex[i];
 			}
 			else
 			{
-				currentItemIndex[i] = ((int)ConstInstance.GunShopTryItemIndex[i]);
+				currentItemIndex[i] = ConstInstance.GunShopTryItemIndex[i];
 			}
 		}
 		setAllItems();
 		NGUI_ScaleX = Paladin.Util.ScreenParameter.getRealScaleY();
-		ngui_item_width = ((float)(item_width * NGUI_ScaleX));
+		ngui_item_width = item_width * NGUI_ScaleX;
 		// Column count comes from the screen width in pixels divided by the NGUI-scaled slot
 		// width, so it is the number of slots visible at once.
-		item_column = (Mathf.FloorToInt((Screen.width / ngui_item_width)));
+		item_column = Mathf.FloorToInt(Screen.width / ngui_item_width);
 		if (Debug.isDebugBuild)
 		{
 			Debug.Log("Screen=(" + Screen.width + "," + Screen.height + ")");
@@ -80,7 +80,7 @@ public class GunShopItemHandler : MonoBehaviour
 		}
 		for (int i = 0; i < itemTypeCount; i++)
 		{
-			index = findGunShopIndexbyStoreIndex(i, ((int)currentItemIndex[i])
+			index = findGunShopIndexbyStoreIndex(i, currentItemIndex[i]
 			    );
 			// Tabs whose focused item sits within the first visible page keep the camera at its
 			// base position; beyond that it moves by one slot width per item. For example, with
@@ -105,22 +105,22 @@ public class GunShopItemHandler : MonoBehaviour
 	/// </summary>
 	public void createItems(int tabIndex)
 	{
-		int count = ConstInstance.StoreItemData[((int)tabIndex)].Length;
+		int count = ConstInstance.StoreItemData[tabIndex].Length;
 		itemsGroup[tabIndex] = new Array(count);
 		GameObject gameObject = null;
 		for (int i = 0; i < count; i++)
 		{
-			gameObject = ((GameObject)(UnityEngine.Object.Instantiate(gunShopItemPrefab) as GameObject));
+			gameObject = UnityEngine.Object.Instantiate(gunShopItemPrefab) as GameObject;
 			gameObject.SetActive(true);
-			int cost = UnityBuiltins.parseInt(((string)LevelData.ItemFullData[tabIndex][((int)ConstInstance.StoreItemData[tabIndex][i][0])]
-				[LevelData.ITEM_ORDER_COST]));
+			int cost = UnityBuiltins.parseInt(LevelData.ItemFullData[tabIndex][ConstInstance.StoreItemData[tabIndex][i][0]]
+				[LevelData.ITEM_ORDER_COST]);
 			// Names start with the zero-padded cost so the ordinal name sort below orders items by
 			// price, then by tab and store index. Seven digits keep the string order equal to
 			// numeric order for costs below 10,000,000.
 			gameObject.name = string.Format(
 									"{0:0000000}", cost) + "_Item_" + tabIndex + "_" + string.Format(
 							"{0:00}", i);
-			gameObject.transform.parent = itemsGroupRoot[((int)tabIndex)].transform;
+			gameObject.transform.parent = itemsGroupRoot[tabIndex].transform;
 			gameObject.transform.localPosition = Vector3.zero;
 			gameObject.transform.localScale = Vector3.one;
 			gunShopItem = ((gameObject.GetComponent(typeof(GunShopItem)) as GunShopItem
@@ -131,14 +131,14 @@ public class GunShopItemHandler : MonoBehaviour
 			gunShopItem.setItemType(tabIndex);
 			gunShopItem.setItemIndex(i);
 			setItemProperty(tabIndex, i);
-			((itemsGroup[((int)tabIndex)] as Array))[i] = gameObject;
+			(itemsGroup[tabIndex] as Array)[i] = gameObject;
 		}
-		((itemsGroup[((int)tabIndex)] as Array)).Sort((o1, o2) => GunShopItemHandler.SortByName(o1 as GameObject, o2 as GameObject));
+		(itemsGroup[tabIndex] as Array).Sort((o1, o2) => GunShopItemHandler.SortByName(o1 as GameObject, o2 as GameObject));
 		// After sorting, each slot is laid out one item_width apart and told its position in the
 		// display order, which differs from its store index.
 		for (int i = 0; i < count; i++)
 		{
-			gameObject = (GameObject)((itemsGroup[((int)tabIndex)] as Array))[i];
+			gameObject = (GameObject)(itemsGroup[tabIndex] as Array)[i];
 			float delta_position = i * item_width;
 			Vector3 position_temp = gameObject.transform.localPosition;
 			position_temp.x = delta_position;
@@ -155,7 +155,7 @@ public class GunShopItemHandler : MonoBehaviour
 
 	public void setItemProperty(int tabIndex, int itemIndex)
 	{
-		setItemProperty((int)tabIndex, (int)itemIndex, false);
+		setItemProperty(tabIndex, itemIndex, false);
 	}
 
 	/// <summary>
@@ -168,17 +168,17 @@ public class GunShopItemHandler : MonoBehaviour
 		if (resetItemObject)
 		{
 			// itemIndex is a store index here; it is mapped to the display slot before the lookup.
-			storeIndex = findGunShopIndexbyStoreIndex((int)tabIndex, (int)itemIndex);
-			gunShopItem = ((((itemsGroup[((int)tabIndex)] as Array))[storeIndex] as GameObject).GetComponent(typeof(GunShopItem)) as
+			storeIndex = findGunShopIndexbyStoreIndex(tabIndex, itemIndex);
+			gunShopItem = (((itemsGroup[tabIndex] as Array)[storeIndex] as GameObject).GetComponent(typeof(GunShopItem)) as
 				GunShopItem
 			);
 		}
-		int count = ConstInstance.StoreItemData[((int)tabIndex)].Length;
-		int equitmentID = ConstInstance.StoreItemData[((int)tabIndex)][((int)itemIndex)][0];
-		gunShopItem.setItemSprite(itemAtlas[((int)tabIndex)]);
+		int count = ConstInstance.StoreItemData[tabIndex].Length;
+		int equitmentID = ConstInstance.StoreItemData[tabIndex][itemIndex][0];
+		gunShopItem.setItemSprite(itemAtlas[tabIndex]);
 		if (isGunShop)
 		{
-			gunShopItem.setItemStatus((ItemStatus)ConstInstance.StoreItemData[((int)tabIndex)][((int)itemIndex)][1]);
+			gunShopItem.setItemStatus((ItemStatus)ConstInstance.StoreItemData[tabIndex][itemIndex][1]);
 			gunShopItem.setMoney();
 		}
 		else
@@ -197,7 +197,7 @@ public class GunShopItemHandler : MonoBehaviour
 			count = ConstInstance.StoreItemData[i].Length;
 			for (int j = 0; j < count; j++)
 			{
-				gameObject = ((itemsGroup[i] as Array))[j] as GameObject;
+				gameObject = (itemsGroup[i] as Array)[j] as GameObject;
 				gunShopItem = ((gameObject.GetComponent(typeof(GunShopItem)) as GunShopItem
 					));
 				gunShopItem.setMoney();
@@ -222,31 +222,31 @@ public class GunShopItemHandler : MonoBehaviour
 			int i;
 			for (i = 0; i < itemsGroupRoot.Length; i++)
 			{
-				itemsGroupRoot[i].SetActive(i == ((int)currentTabIndex));
+				itemsGroupRoot[i].SetActive(i == currentTabIndex);
 			}
-			int itemIndex = findGunShopIndexbyStoreIndex((int)currentTabIndex, (int)currentItemIndex[((int)currentTabIndex)]);
-			OnClickItem(((itemsGroup[((int)currentTabIndex)] as Array))[itemIndex] as GameObject);
+			int itemIndex = findGunShopIndexbyStoreIndex(currentTabIndex, currentItemIndex[currentTabIndex]);
+			OnClickItem((itemsGroup[currentTabIndex] as Array)[itemIndex] as GameObject);
 			// Relies on OnClickItem having set gunShopItem. If the remembered item is locked the
 			// field is left as it was.
 			gunShopItem.OnClick(isCanPlaySound);
 			Vector3 position_temp = viewCamera.transform.localPosition;
-			position_temp.x = viewCameraPos[((int)currentTabIndex)];
+			position_temp.x = viewCameraPos[currentTabIndex];
 			viewCamera.transform.localPosition = position_temp;
 			viewCamera.Press(true);
 			if (arrowLeft && arrowRight)
 			{
-				bool isShow = (((itemsGroup[((int)currentTabIndex)] as Array)).length > item_column);
+				bool isShow = ((itemsGroup[currentTabIndex] as Array).length > item_column);
 				TabArrowHandler.instance.showArrow(isShow);
 				if (isShow)
 				{
 					if (Debug.isDebugBuild)
 					{
-						Debug.Log("currentItemIndex=" + currentItemIndex[((int)currentTabIndex)]
+						Debug.Log("currentItemIndex=" + currentItemIndex[currentTabIndex]
 						    );
 					}
 					if (Debug.isDebugBuild)
 					{
-						Debug.Log("length=" + (itemsGroup[((int)currentTabIndex)] as Array
+						Debug.Log("length=" + (itemsGroup[currentTabIndex] as Array
 						).length);
 					}
 					if (Debug.isDebugBuild)
@@ -255,7 +255,7 @@ public class GunShopItemHandler : MonoBehaviour
 					}
 					// Arrows compare the display slot with the page width, since the items are laid
 					// out in display order; the left one shows once the camera has moved off its base.
-					arrowRight.gameObject.SetActive(itemIndex < ((itemsGroup[((int)currentTabIndex)] as
+					arrowRight.gameObject.SetActive(itemIndex < ((itemsGroup[currentTabIndex] as
 								Array).length - item_column));
 					arrowLeft.gameObject.SetActive(itemIndex >= item_column);
 				}
@@ -282,7 +282,7 @@ public class GunShopItemHandler : MonoBehaviour
 			));
 		if (Debug.isDebugBuild)
 		{
-			Debug.Log("GunShopItemHandler OnClickItem - getItemType():" + (int)gunShopItem.getItemType() + " ,getEquitmentID():" + (int)gunShopItem.getEquitmentID());
+			Debug.Log("GunShopItemHandler OnClickItem - getItemType():" + gunShopItem.getItemType() + " ,getEquitmentID():" + gunShopItem.getEquitmentID());
 		}
 		if (gunShopItem.isLocked())
 		{
@@ -295,8 +295,8 @@ public class GunShopItemHandler : MonoBehaviour
 		else
 		{
 			this.gunShopItem = gunShopItem;
-			checkDoubleClick = (gunShopItem.getItemIndex() == currentItemIndex[((int)currentTabIndex)]);
-			currentItemIndex[((int)currentTabIndex)] = (gunShopItem.getItemIndex());
+			checkDoubleClick = (gunShopItem.getItemIndex() == currentItemIndex[currentTabIndex]);
+			currentItemIndex[currentTabIndex] = gunShopItem.getItemIndex();
 			if (gunshopMainInfo)
 			{
 				gunshopMainInfo.setLayout(gunShopItem);
@@ -307,21 +307,21 @@ public class GunShopItemHandler : MonoBehaviour
 				// weapon on the current model.
 				if (gunShopItem.getItemType() == 3)
 				{
-					string[] character_s = LevelData.getCharacterData((int)ConstInstance.StoreItemData[3][gunShopItem.getItemIndex()][
+					string[] character_s = LevelData.getCharacterData(ConstInstance.StoreItemData[3][gunShopItem.getItemIndex()][
 						0]);
 					characterCtlScript.createCharacterModel(character_s[0], UnityBuiltins.parseInt(character_s[1]), UnityBuiltins.parseInt(character_s[
 								2]));
 				}
 				else
 				{
-					characterCtlScript.setAnimatorControllerAndWeapon((int)gunShopItem.getItemType(), (int)gunShopItem.getEquitmentID(), gunShopItem.getItemIndex());
+					characterCtlScript.setAnimatorControllerAndWeapon(gunShopItem.getItemType(), gunShopItem.getEquitmentID(), gunShopItem.getItemIndex());
 				}
 			}
 			// A remind state of 1 becomes 2 once the item has been viewed; other states stay as
 			// they are.
-			if (ConstInstance.GunRemindData[((int)gunShopItem.getItemType())][((int)gunShopItem.getItemIndex())] == 1)
+			if (ConstInstance.GunRemindData[gunShopItem.getItemType()][gunShopItem.getItemIndex()] == 1)
 			{
-				ConstInstance.GunRemindData[((int)gunShopItem.getItemType())][((int)gunShopItem.getItemIndex())] = 2;
+				ConstInstance.GunRemindData[gunShopItem.getItemType()][gunShopItem.getItemIndex()] = 2;
 			}
 		}
 	}
@@ -338,7 +338,7 @@ public class GunShopItemHandler : MonoBehaviour
 
 	public int getItemIndex()
 	{
-		return currentItemIndex[((int)currentTabIndex)];
+		return currentItemIndex[currentTabIndex];
 	}
 
 	public int[] getCurrentItemIndex()
@@ -361,7 +361,7 @@ public class GunShopItemHandler : MonoBehaviour
 		GunShopItem gunShopItem = null;
 		for (int i = 0; i < count; i++)
 		{
-			gunShopItem = ((((itemsGroup[tabIndex] as Array))[i] as GameObject).GetComponent(typeof(GunShopItem)) as
+			gunShopItem = (((itemsGroup[tabIndex] as Array)[i] as GameObject).GetComponent(typeof(GunShopItem)) as
 				GunShopItem
 			);
 			if (storeIndex == gunShopItem.getItemIndex())

@@ -34,15 +34,15 @@ public class GunShopMain : MonoBehaviour
 		{
 			if (ConstInstance.useAdMob)
 			{
-				adViewer = new AdMobViewer((int)ConstInstance.operatorChannel, (int)ConstInstance.buildLocal, false);
+				adViewer = new AdMobViewer(ConstInstance.operatorChannel, ConstInstance.buildLocal, false);
 			}
 			else if (ConstInstance.useAdwo)
 			{
-				adViewer = new AdwoViewer((int)ConstInstance.operatorChannel, (int)ConstInstance.buildLocal, false);
+				adViewer = new AdwoViewer(ConstInstance.operatorChannel, ConstInstance.buildLocal, false);
 			}
 			else if (ConstInstance.useUmeng)
 			{
-				adViewer = new UmengViewer((int)ConstInstance.operatorChannel, (int)ConstInstance.buildLocal, false);
+				adViewer = new UmengViewer(ConstInstance.operatorChannel, ConstInstance.buildLocal, false);
 				if (ConstInstance.useDianJinOfferWall)
 				{
 					adViewer2 = new DianJinViewer();
@@ -118,7 +118,7 @@ public class GunShopMain : MonoBehaviour
 	{
 		if (Debug.isDebugBuild)
 		{
-			Debug.Log("GunShopMain OnButtonStore type:" + (int)type);
+			Debug.Log("GunShopMain OnButtonStore type:" + type);
 		}
 		if (ConstInstance.useDianJinOfferWall)
 		{

@@ -55,7 +55,7 @@ public class MainLogoHandler : MonoBehaviour
 
         // buildLocal is cast to an index, so policyStr needs one entry per locale value; a value
         // of 5 or more throws here.
-        policyText.text =policyStr[(int)ConstInstance.buildLocal];
+        policyText.text =policyStr[ConstInstance.buildLocal];
 		policyText.pivot = UIWidget.Pivot.Left;
     }
     
