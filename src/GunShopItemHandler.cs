@@ -164,12 +164,12 @@ public class GunShopItemHandler : MonoBehaviour
 	/// </summary>
 	public void setItemProperty(int tabIndex, int itemIndex, bool resetItemObject)
 	{
-		int storeIndex;
+		int gunShopIndex;
 		if (resetItemObject)
 		{
 			// itemIndex is a store index here; it is mapped to the display slot before the lookup.
-			storeIndex = findGunShopIndexbyStoreIndex(tabIndex, itemIndex);
-			gunShopItem = (((itemsGroup[tabIndex] as Array)[storeIndex] as GameObject).GetComponent(typeof(GunShopItem)) as
+			gunShopIndex = findGunShopIndexbyStoreIndex(tabIndex, itemIndex);
+			gunShopItem = (((itemsGroup[tabIndex] as Array)[gunShopIndex] as GameObject).GetComponent(typeof(GunShopItem)) as
 				GunShopItem
 			);
 		}
@@ -224,8 +224,8 @@ public class GunShopItemHandler : MonoBehaviour
 			{
 				itemsGroupRoot[i].SetActive(i == currentTabIndex);
 			}
-			int itemIndex = findGunShopIndexbyStoreIndex(currentTabIndex, currentItemIndex[currentTabIndex]);
-			OnClickItem((itemsGroup[currentTabIndex] as Array)[itemIndex] as GameObject);
+			int gunShopIndex = findGunShopIndexbyStoreIndex(currentTabIndex, currentItemIndex[currentTabIndex]);
+			OnClickItem((itemsGroup[currentTabIndex] as Array)[gunShopIndex] as GameObject);
 			// Relies on OnClickItem having set gunShopItem. If the remembered item is locked the
 			// field is left as it was.
 			gunShopItem.OnClick(isCanPlaySound);
@@ -255,9 +255,9 @@ public class GunShopItemHandler : MonoBehaviour
 					}
 					// Arrows compare the display slot with the page width, since the items are laid
 					// out in display order; the left one shows once the camera has moved off its base.
-					arrowRight.gameObject.SetActive(itemIndex < ((itemsGroup[currentTabIndex] as
+					arrowRight.gameObject.SetActive(gunShopIndex < ((itemsGroup[currentTabIndex] as
 								Array).length - item_column));
-					arrowLeft.gameObject.SetActive(itemIndex >= item_column);
+					arrowLeft.gameObject.SetActive(gunShopIndex >= item_column);
 				}
 			}
 		}
