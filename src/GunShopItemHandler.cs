@@ -40,13 +40,12 @@ public class GunShopItemHandler : MonoBehaviour
 	public void Start()
 	{
 		// One tab per atlas; every per-tab array below is sized from this count.
-		itemTypeCount = (itemAtlas).GetUpperBound(0) + 1;
+		itemTypeCount = itemAtlas.Length;
 		itemsGroup = new Array(itemTypeCount);
 		currentItemIndex = new int[itemTypeCount];
 		viewCameraPos = new float[itemTypeCount];
 		viewCameraBasePos = viewCamera.transform.localPosition.x;
-		var 
-		index = 0;
+		int index = 0;
 		for (int i = 0; i < itemTypeCount; i++)
 		{
 			// Returning from training opens the active tab on the item that was being tried
@@ -173,8 +172,6 @@ public class GunShopItemHandler : MonoBehaviour
 				GunShopItem
 			);
 		}
-		int count = ConstInstance.StoreItemData[tabIndex].Length;
-		int equitmentID = ConstInstance.StoreItemData[tabIndex][itemIndex][0];
 		gunShopItem.setItemSprite(itemAtlas[tabIndex]);
 		if (isGunShop)
 		{
