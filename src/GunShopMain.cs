@@ -15,9 +15,6 @@ public class GunShopMain : MonoBehaviour
 	public GameObject gunUpgradePanel;
 	private bool isUpgrading;
 
-	public GunShopMain()
-	{}
-
 	public void Start()
 	{
 		ConstInstance.setAllNewGunRemindData();
